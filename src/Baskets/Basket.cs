@@ -126,8 +126,11 @@ namespace H.Games.Slings.Baskets
 
         private void Animate()
         {
-            // organs is null on the first hoop, so calling this there throws.
-            organs.Animate();
+            // organs is null on the first hoop, which has no box to animate.
+            if (organs)
+            {
+                organs.Animate();
+            }
         }
 
         public void SetCollidersActive(bool isActive)

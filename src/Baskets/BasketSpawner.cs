@@ -48,6 +48,7 @@ namespace H.Games.Slings.Baskets
 
             Vector2 spawnPosition = GetPosition(data);
             Instantiate(data.Basket, spawnPosition, Quaternion.identity);
+            Spawncoin(spawnPosition);
 
             // Returns the height gained over the current hoop.
             return spawnPosition.y - Core.Game.CurrentBasket.transform.position.y;

@@ -55,7 +55,7 @@ namespace H.Games.Slings.CoreModules
 
         /// <summary>
         /// Saves and submits the score to the leaderboard only when it beats the stored best; it
-        /// always returns false.
+        /// returns whether it did.
         /// </summary>
         public bool TrySetBestScore(long score)
         {
@@ -66,6 +66,7 @@ namespace H.Games.Slings.CoreModules
                 Save(save);
 
                 HCommon.Leaderboards.SetScoreDefault(score);
+                return true;
             }
 
             return false;

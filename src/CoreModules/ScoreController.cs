@@ -100,7 +100,7 @@ namespace H.Games.Slings.CoreModules
         }
         private void ShowBounce(Vector2 pos, bool isSecond)
         {
-            SpawnText(pos).SetBounce(0, isSecond);
+            SpawnText(pos).SetBounce(bounceCounter, isSecond);
         }
         private void ShowClearShot(Vector2 pos, int pts)
         {
