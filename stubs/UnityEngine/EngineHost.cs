@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using DG.Tweening;
 
 namespace UnityEngine
@@ -219,7 +218,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Calls a message method found by name on the class or a base class, private ones included.
+        /// Calls a message method found by name on the class or a base class, private ones included;
+        /// an exception in it is logged.
         /// </summary>
         internal static void Send(Component target, string message, params object[] arguments)
         {
@@ -241,7 +241,8 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                // As Unity does: the exception is logged and the engine goes on.
+                Console.Error.WriteLine(e.InnerException);
             }
         }
     }
