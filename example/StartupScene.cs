@@ -172,7 +172,10 @@ namespace H.Games.Slings.Example
             return preset;
         }
 
-        private static BasketSpawnConfig Spawn(BasketsPreset preset, SpawnType type, int weight, Vector2? scoreRange = null)
+        /// <summary>
+        /// A weighted preset entry for one side, in a score range if one is given.
+        /// </summary>
+        public static BasketSpawnConfig Spawn(BasketsPreset preset, SpawnType type, int weight, Vector2? scoreRange = null)
         {
             var config = new BasketSpawnConfig();
             EngineHost.Set(config, "basketsPreset", preset);

@@ -16,25 +16,13 @@ namespace H.Games.Slings.Tests
     {
         private readonly Session session = new Session();
 
-        private static BasketSpawnConfig Config(SpawnType type, int weight, Vector2? scoreRange)
-        {
-            var config = new BasketSpawnConfig();
-            EngineHost.Set(config, "type", type);
-            EngineHost.Set(config, "spawnPropabilityWeight", weight);
-            if (scoreRange.HasValue)
-            {
-                EngineHost.Set(config, "spawnPointsRange", scoreRange.Value);
-            }
-            return config;
-        }
-
         [Fact]
         public void PresetPickIsWeightedAndFilteredBySideAndScore()
         {
             var configs = new[]
             {
-                Config(SpawnType.Both, 5, null), Config(SpawnType.OnRight, 3, null), Config(SpawnType.Both, 2, new Vector2(0, 0)),
-                Config(SpawnType.OnLeft, 10, null), Config(SpawnType.Both, 10, new Vector2(1, -1))
+                StartupScene.Spawn(null, SpawnType.Both, 5, null), StartupScene.Spawn(null, SpawnType.OnRight, 3, null), StartupScene.Spawn(null, SpawnType.Both, 2, new Vector2(0, 0)),
+                StartupScene.Spawn(null, SpawnType.OnLeft, 10, null), StartupScene.Spawn(null, SpawnType.Both, 10, new Vector2(1, -1))
             };
             var asset = ScriptableObject.CreateInstance<BasketsDataAsset>();
             EngineHost.Set(asset, "basketsPresets", configs.ToList());
