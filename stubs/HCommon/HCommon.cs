@@ -95,7 +95,7 @@ namespace H.Common
     /// </summary>
     public class GameController
     {
-        public static bool IsQuitting { get; private set; }
+        public static bool IsQuitting { get; }
 
         public event Action OnGameplayStart;
         public event Action OnGameContinue;
