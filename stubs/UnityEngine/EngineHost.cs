@@ -43,7 +43,7 @@ namespace UnityEngine
             time += deltaTime;
             foreach (Behaviour behaviour in Running().Where(b => !b.started))
             {
-                if (behaviour.isOn && !behaviour.started)
+                if (behaviour.isOn)
                 {
                     behaviour.started = true;
                     Send(behaviour, "Start");
