@@ -5,6 +5,7 @@ using H.Common;
 using H.Games.Slings.Baskets;
 using H.Games.Slings.Configs;
 using H.Games.Slings.CoreModules;
+using H.Games.Slings.Customisation;
 using H.Games.Slings.Development;
 using H.Games.Slings.Environment;
 using H.Games.Slings.Example;
@@ -306,6 +307,14 @@ namespace H.Games.Slings.Tests
             Assert.All(Object.FindObjectsOfType<SpriteRenderer>().Where(r => r.name == "Top" || r.name == "Front"), r => Assert.StartsWith("basket2-", r.sprite.name));
             Assert.Equal("2", Save.GetCurrentBackground);
             Assert.Throws<Exception>(() => HCommon.Windows.ClickVanityItem("Hats", "1"));
+
+            foreach (CustomisationItem item in Object.FindObjectsOfType<CustomisationItem>())
+            {
+                item.gameObject.SetActive(false);
+            }
+            HCommon.Windows.ClickVanityItem("Backgrounds", "1");
+            HCommon.Windows.ClickVanityItem("Baskets", "1");
+            Assert.Equal("1", Save.GetCurrentBasket);
         }
 
         [Fact]

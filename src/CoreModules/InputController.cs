@@ -56,12 +56,11 @@ namespace H.Games.Slings.CoreModules
 
 
         /// <summary>
-        /// Reads touches[0], so these calls need at least one active touch, and a touch count of
-        /// zero throws.
+        /// Reads the mouse position, which the first touch drives on touch devices.
         /// </summary>
         static Vector3 GetInputPosition()
         {
-            return Input.touches[0].position;
+            return Input.mousePosition;
         }
 
         public void Unlock()

@@ -30,15 +30,13 @@ namespace H.Games.Slings.Customisation
         public void SetBasket(string itemId)
         {
             BasketCustomisationData basket = GetBasket(GetItemId(itemId));
-            // Throws if no listener is subscribed, because the delegate is called without a null
-            // check.
-            OnBasketChanged(basket);
+            OnBasketChanged?.Invoke(basket);
         }
 
         public void SetBackground(string itemId)
         {
             BackgroundCustomisationData background = GetBackground(GetItemId(itemId));
-            OnBackgroundChanged(background);
+            OnBackgroundChanged?.Invoke(background);
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace UnityEngine
     public static class Input
     {
         public static bool multiTouchEnabled { get; set; }
-        public static Touch[] touches { get { return EngineHost.touch.HasValue ? new[] { EngineHost.touch.Value } : new Touch[0]; } }
+        public static Vector3 mousePosition { get { return EngineHost.touch.HasValue ? (Vector3)EngineHost.touch.Value.position : Vector3.zero; } }
 
         public static bool GetMouseButtonDown(int button) { return Phase(button) == TouchPhase.Began; }
         public static bool GetMouseButton(int button) { return Phase(button) == TouchPhase.Began || Phase(button) == TouchPhase.Moved; }
