@@ -20,9 +20,9 @@ namespace H.Games.Slings.Configs
 
         protected override void AddParameters(ref CustomEventData eventData)
         {
-            PlayerGameWalletSave wallet = BriroVik.Save.GetGameWallet();
-            SlingsSaveData gameSave = BriroVik.Save.GetGameSave<SlingsSaveData>();
-            StatisticsSaveData customStatSave = BriroVik.Save.GetGameStatisticsSaveData();
+            PlayerGameWalletSave wallet = HCommon.Save.GetGameWallet();
+            SlingsSaveData gameSave = HCommon.Save.GetGameSave<SlingsSaveData>();
+            StatisticsSaveData customStatSave = HCommon.Save.GetGameStatisticsSaveData();
 
             var paramz = eventData.AdditionalParameters;
             // Currency and counts are cast to int before being attached.
@@ -38,7 +38,7 @@ namespace H.Games.Slings.Configs
         protected override void OnGameplayStart()
         {
             base.OnGameplayStart();
-            SlingsSaveData gameSave = BriroVik.Save.GetGameSave<SlingsSaveData>();
+            SlingsSaveData gameSave = HCommon.Save.GetGameSave<SlingsSaveData>();
             // Without a save the start is neither counted nor logged.
             if (gameSave == null)
             {
@@ -60,12 +60,12 @@ namespace H.Games.Slings.Configs
                     { AnalyticsConst.PARAM_VALUE, 1 }
                 },
                 AnalyticsTarget.HBI | AnalyticsTarget.Firebase | AnalyticsTarget.AppsFlyer);
-            BriroVik.Analytics.LogCustomEvent(eventData);
+            HCommon.Analytics.LogCustomEvent(eventData);
         }
 
         protected override void OnGameplayEnd()
         {
-            PlayerGameWalletSave wallet = BriroVik.Save.GetGameWallet();
+            PlayerGameWalletSave wallet = HCommon.Save.GetGameWallet();
             // The finish event reports currency earned since this gameplay started; without a
             // wallet nothing is sent.
             if (wallet == null)
@@ -80,13 +80,13 @@ namespace H.Games.Slings.Configs
                     { AnalyticsConst.PARAM_VALUE, wallet.GetCurrencySinceGameplayStart() },
                 },
                 AnalyticsTarget.HBI | AnalyticsTarget.Firebase | AnalyticsTarget.AppsFlyer);
-            BriroVik.Analytics.LogCustomEvent(eventData);
+            HCommon.Analytics.LogCustomEvent(eventData);
         }
 
         protected override void OnAppStart()
         {
             base.OnAppStart();
-            StatisticsSaveData customStatSave = BriroVik.Save.GetGameStatisticsSaveData();
+            StatisticsSaveData customStatSave = HCommon.Save.GetGameStatisticsSaveData();
             // The launch event is skipped when statistics data is not loaded yet.
             if (customStatSave == null)
             {

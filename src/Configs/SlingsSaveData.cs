@@ -82,7 +82,7 @@ namespace H.Games.Slings.Configs
 
         public override void SaveLocally()
         {
-            BriroVik.Save.SaveGame(this, true);
+            HCommon.Save.SaveGame(this, true);
         }
     }
 }

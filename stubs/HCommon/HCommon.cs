@@ -50,15 +50,6 @@ namespace H.Common
     }
 
     /// <summary>
-    /// The same framework under its other name: the very same services.
-    /// </summary>
-    public static class BriroVik
-    {
-        public static SaveService Save { get { return HCommon.Save; } }
-        public static AnalyticsService Analytics { get { return HCommon.Analytics; } }
-    }
-
-    /// <summary>
     /// Sound effects; the device is not here, so it records what was played.
     /// </summary>
     public class AudioService
