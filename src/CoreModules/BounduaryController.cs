@@ -39,7 +39,7 @@ namespace H.Games.Slings.CoreModules
         /// </summary>
         Vector3 CameraSizeOffset
         {
-            get { return new Vector2(0, Camera.main.orthographicSize-50); }
+            get { return new Vector2(0, Camera.main.orthographicSize - CameraManager.DEFAULT_SIZE); }
         }
 
         void Start()
