@@ -40,7 +40,7 @@ namespace H.Games.Slings.CoreModules
             // Triggers only when a stored best above zero exists, so a first-ever score does not
             // count as a new highscore.
             TryToTriggerHighscore();
-            HCommon.GameplayInterface.UpdateScore((int)CurrentScore);
+            HCommon.GameplayInterface.UpdateScore(CurrentScore);
         }
         private void AddPoint()
         {
