@@ -37,7 +37,7 @@ namespace H.Games.Slings.Baskets
 
         private Vector3 GetShift => transform.position + distance;
 
-        private float GetSpeedfactor()
+        private float GetSpeedFactor()
         {
             // Horizontal speed wins if both axes are set; with no offset the factor is 1.
             return distance.x != 0 ? Core.Difficulty.HorizontalBasketsSpeedFactor :
@@ -101,7 +101,7 @@ namespace H.Games.Slings.Baskets
         {
             // Time for one leg: an offset of 20 at speed 5 and factor 2 takes 2 seconds; a zero
             // speed or factor divides by zero.
-            float duration = distance.magnitude / (speed * GetSpeedfactor());
+            float duration = distance.magnitude / (speed * GetSpeedFactor());
             movement = transform.DOMove(GetShift, duration)
                 .SetEase(Ease.InOutSine).SetLoops(-1, LoopType.Yoyo);
         }

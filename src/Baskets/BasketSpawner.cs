@@ -48,7 +48,7 @@ namespace H.Games.Slings.Baskets
 
             Vector2 spawnPosition = GetPosition(data);
             Instantiate(data.Basket, spawnPosition, Quaternion.identity);
-            Spawncoin(spawnPosition);
+            SpawnCoin(spawnPosition);
 
             // Returns the height gained over the current hoop.
             return spawnPosition.y - Core.Game.CurrentBasket.transform.position.y;
@@ -128,7 +128,7 @@ namespace H.Games.Slings.Baskets
             return new Vector3(x, y, 0);
         }
 
-        private void Spawncoin(Vector3 position)
+        private void SpawnCoin(Vector3 position)
         {
             var oldCoins = FindObjectsOfType<Coin>();
 
