@@ -29,13 +29,13 @@ namespace H.Games.Slings.Customisation
 
         public void SetBasket(string itemId)
         {
-            BasketCustomisationData basket = GetBasket(GetItemId(itemId));
+            BasketCustomisationData basket = GetBasket(GetItemIndex(itemId));
             OnBasketChanged?.Invoke(basket);
         }
 
         public void SetBackground(string itemId)
         {
-            BackgroundCustomisationData background = GetBackground(GetItemId(itemId));
+            BackgroundCustomisationData background = GetBackground(GetItemIndex(itemId));
             OnBackgroundChanged?.Invoke(background);
         }
 
@@ -43,7 +43,7 @@ namespace H.Games.Slings.Customisation
         /// IDs are one-based numbers, e.g. "3" gives index 2; text that is not a number throws, and
         /// an out-of-range ID throws when the lists are indexed.
         /// </summary>
-        private int GetItemId(string itemId)
+        private int GetItemIndex(string itemId)
         {
             return int.Parse(itemId) - 1;
         }
@@ -51,13 +51,13 @@ namespace H.Games.Slings.Customisation
         public BasketCustomisationData GetCurrentBasketData()
         {
             string basket = SlingsSingleton<GamestateController>.Instance.Gamestate.GetCurrentBasket;
-            return GetBasket(GetItemId(basket));
+            return GetBasket(GetItemIndex(basket));
         }
 
         public BackgroundCustomisationData GetCurrentBackgroundData()
         {
             string background = SlingsSingleton<GamestateController>.Instance.Gamestate.GetCurrentBackground;
-            return GetBackground(GetItemId(background));
+            return GetBackground(GetItemIndex(background));
         }
     }
 }
